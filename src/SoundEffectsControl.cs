@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Currently has no behaviour.
+/// </summary>
+public class SoundEffectsControl : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
