@@ -10,8 +10,8 @@ public class ActionChangeDifficulty : ButtonAction {
 	}
 	
 	public override void performAction () {
-		if (Difficulty.currentDifficultyLevel == Difficulty.EXPERT) {
-			Difficulty.setDifficultyLevel(Difficulty.BEGINNER);
+		if (Difficulty.currentDifficultyLevel == Difficulty.DIFFICULTY_EXPERT) {
+			Difficulty.setDifficultyLevel(Difficulty.DIFFICULTY_BEGINNER);
 		} else {
 			// Assumes the levels are consecutive integers ending at EXPERT.
 			Difficulty.setDifficultyLevel(Difficulty.currentDifficultyLevel+1);
@@ -21,7 +21,7 @@ public class ActionChangeDifficulty : ButtonAction {
 	}
 	
 	private void setLabel () {
-		TextMesh textMesh = button.getLabel();
+		ButtonLabel textMesh = button.getLabel();
 		textMesh.guiText.text = "Difficulty: "+Difficulty.getDifficultyName(Difficulty.currentDifficultyLevel);
 	}
 }

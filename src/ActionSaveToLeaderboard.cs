@@ -40,37 +40,37 @@ public class ActionSaveToLeaderboard : ButtonActionGetTextInput {
 		
 		if (Application.platform == RuntimePlatform.Android) {
 			switch (currentDifficulty) {
-				case Difficulty.BEGINNER :
+				case Difficulty.DIFFICULTY_BEGINNER :
 					leaderboardId = "LEADERBOARD_ID_BEGINNER";
 					break;
-				case Difficulty.EASY :
+				case Difficulty.DIFFICULTY_EASY :
 					leaderboardId = "LEADERBOARD_ID_EASY";
 					break;
-				case Difficulty.NORMAL :
+				case Difficulty.DIFFICULTY_NORMAL :
 					leaderboardId = "LEADERBOARD_ID_NORMAL";
 					break;
-				case Difficulty.HARD :
+				case Difficulty.DIFFICULTY_HARD :
 					leaderboardId = "LEADERBOARD_ID_HARD";
 					break;
-				case Difficulty.EXPERT :
+				case Difficulty.DIFFICULTY_EXPERT :
 					leaderboardId = "LEADERBOARD_ID_EXPERT";
 					break;
 			}
 		} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
 			switch (currentDifficulty) {
-				case Difficulty.BEGINNER :
+				case Difficulty.DIFFICULTY_BEGINNER :
 					leaderboardId = "beginner_score";
 					break;
-				case Difficulty.EASY :
+				case Difficulty.DIFFICULTY_EASY :
 					leaderboardId = "easy_score";
 					break;
-				case Difficulty.NORMAL :
+				case Difficulty.DIFFICULTY_NORMAL :
 					leaderboardId = "normal_score";
 					break;
-				case Difficulty.HARD :
+				case Difficulty.DIFFICULTY_HARD :
 					leaderboardId = "hard_score";
 					break;
-				case Difficulty.EXPERT :
+				case Difficulty.DIFFICULTY_EXPERT :
 					leaderboardId = "expert_score";
 					break;
 			}

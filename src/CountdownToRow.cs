@@ -31,7 +31,7 @@ public class CountdownToRow : MonoBehaviour {
 	
 	void Start () {
 		// Beginner has no countdown, so the indicator is hidden.
-		if (Difficulty.getCurrentDifficulty() == Difficulty.BEGINNER) {
+		if (Difficulty.getCurrentDifficulty() == Difficulty.DIFFICULTY_BEGINNER) {
 			gameObject.SetActive(false);
 		}
 	}

@@ -13,13 +13,13 @@ public static class DifficultySettings {
 	public static int getNumberOfStartingLines() {
 		int currentDifficulty = Difficulty.getCurrentDifficulty();
 		switch(currentDifficulty) {
-			case Difficulty.EASY :
+			case Difficulty.DIFFICULTY_EASY :
 				return 1;
-			case Difficulty.NORMAL :
+			case Difficulty.DIFFICULTY_NORMAL :
 				return 3;
-			case Difficulty.HARD :
+			case Difficulty.DIFFICULTY_HARD :
 				return 5;
-			case Difficulty.EXPERT :
+			case Difficulty.DIFFICULTY_EXPERT :
 				return 3;
 		}
 		
@@ -32,13 +32,13 @@ public static class DifficultySettings {
 	public static int getSpawnLinesMaxInterval() {
 		int currentDifficulty = Difficulty.getCurrentDifficulty();
 		switch(currentDifficulty) {
-			case Difficulty.EASY :
+			case Difficulty.DIFFICULTY_EASY :
 				return 150;
-			case Difficulty.NORMAL :
+			case Difficulty.DIFFICULTY_NORMAL :
 				return 80;
-			case Difficulty.HARD :
+			case Difficulty.DIFFICULTY_HARD :
 				return 60;
-			case Difficulty.EXPERT :
+			case Difficulty.DIFFICULTY_EXPERT :
 				return 40;
 		}
 		
@@ -51,13 +51,13 @@ public static class DifficultySettings {
 	public static int getLinesMoveInterval() {
 		int currentDifficulty = Difficulty.getCurrentDifficulty();
 		switch(currentDifficulty) {
-			case Difficulty.EASY :
+			case Difficulty.DIFFICULTY_EASY :
 				return 10;
-			case Difficulty.NORMAL :
+			case Difficulty.DIFFICULTY_NORMAL :
 				return 8;
-			case Difficulty.HARD :
+			case Difficulty.DIFFICULTY_HARD :
 				return 6;
-			case Difficulty.EXPERT :
+			case Difficulty.DIFFICULTY_EXPERT :
 				return 5;
 		}
 		
@@ -71,13 +71,13 @@ public static class DifficultySettings {
 		int currentDifficulty = Difficulty.getCurrentDifficulty();
 		
 		switch(currentDifficulty) {
-			case Difficulty.EASY :
+			case Difficulty.DIFFICULTY_EASY :
 				return 100;
-			case Difficulty.NORMAL :
+			case Difficulty.DIFFICULTY_NORMAL :
 				return 20;
-			case Difficulty.HARD :
+			case Difficulty.DIFFICULTY_HARD :
 				return 5;
-			case Difficulty.EXPERT :
+			case Difficulty.DIFFICULTY_EXPERT :
 				return 2;
 		}
 		
