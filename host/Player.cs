@@ -78,7 +78,7 @@ namespace Host {
 					break;
 				case "swipe":
 					swipe(argument == "left" ? -1 : 1);
-					return true;
+					break;
 				case "type":
 					GUI.typedText = argument;
 					break;
@@ -145,7 +145,9 @@ namespace Host {
 			TouchPhase[] phases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended };
 			for (int index = 0; index < phases.Length; index++) {
 				Input.touches = new Touch[] { new Touch { phase = phases[index], position = new Vector2(start.x + step.x * index, start.y) } };
-				Engine.frame();
+				if (index < phases.Length - 1) {
+					Engine.frame();
+				}
 			}
 		}
 

@@ -6,6 +6,10 @@ namespace Host {
 	public static partial class Scenes {
 		public static void register() {
 			Engine.registerScene("mainmenu", mainMenu);
+			Engine.registerScene("level", level);
+			Engine.registerScene("tutorial", tutorial);
+			Engine.registerScene("leaderboard", leaderboard);
+			Engine.registerScene("other_games", otherGames);
 		}
 
 		static GameObject make(string name, float x, float y, float z) {

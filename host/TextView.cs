@@ -196,10 +196,12 @@ namespace Host {
 					if (drawable.gameObject == null) {
 						continue;
 					}
-					GUIText guiText = drawable.gameObject.GetComponent<GUIText>();
-					string candidate = byText ? guiText?.text : drawable.text.Length == 1 ? drawable.text[0] : drawable.gameObject.name;
-					if (candidate != null && candidate != string.Empty && candidate.StartsWith(text, StringComparison.Ordinal)) {
-						return drawable.gameObject;
+					string[] candidates = byText ? new[] { drawable.gameObject.GetComponent<GUIText>()?.text }
+						: new[] { drawable.text.Length == 1 ? drawable.text[0] : null, drawable.gameObject.name };
+					foreach (string candidate in candidates) {
+						if (!string.IsNullOrEmpty(candidate) && candidate.StartsWith(text, StringComparison.Ordinal)) {
+							return drawable.gameObject;
+						}
 					}
 				}
 			}

@@ -8,6 +8,8 @@ public static class ButtonFactory {
 					string upAction, string downAction) {
 		
 		GameObject button = UnityEngine.Object.Instantiate(buttonPrefab) as GameObject;
+		button.GetComponent<Button>().action = upAction;
+		button.GetComponent<Button>().downAction = downAction;
 		
 		// The prefab needs a Button with a "ButtonLabel" child holding a GUIText, and a
 		// "MenuButtonLabel" child.

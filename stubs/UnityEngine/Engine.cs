@@ -79,6 +79,7 @@ namespace UnityEngine {
 					source.Play();
 				}
 			}
+			runStarts();
 		}
 
 		/// <summary>
