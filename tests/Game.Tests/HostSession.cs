@@ -44,5 +44,39 @@ namespace Game.Tests {
 		}
 
 		public string everything { get { return output.ToString(); } }
+
+		/// <summary>
+		/// The screen's lines between the view's borders.
+		/// </summary>
+		public string[] screen() {
+			string[] lines = show().Split('\n');
+			string[] inside = new string[32];
+			for (int line = 0; line < inside.Length; line++) {
+				inside[line] = lines[line + 1].TrimEnd('\r').Substring(1, 48);
+			}
+			return inside;
+		}
+
+		/// <summary>
+		/// The column and line where the text is drawn (its middle), the nth time from the top.
+		/// </summary>
+		public (int column, int line) locate(string text, int nth = 0) {
+			string[] lines = screen();
+			for (int line = 0; line < lines.Length; line++) {
+				for (int column = lines[line].IndexOf(text); column >= 0; column = lines[line].IndexOf(text, column + 1)) {
+					if (nth-- == 0) {
+						return (column + text.Length / 2, line);
+					}
+				}
+			}
+			throw new Xunit.Sdk.XunitException("\"" + text + "\" is not on screen:\n" + string.Join("\n", lines));
+		}
+
+		/// <summary>
+		/// Drags from where one text is drawn to a column and line.
+		/// </summary>
+		public string drag((int column, int line) from, (int column, int line) to) {
+			return run("press " + from.column + " " + from.line, "move " + to.column + " " + to.line, "release");
+		}
 	}
 }
