@@ -29,6 +29,7 @@ public class ActionSaveToLeaderboard : ButtonActionGetTextInput {
 		base.performAction();
 		
 		LocalLeaderboard.save(inputValue, Score.score, currentDifficulty);
+		saveToExternalLeaderbaord(Score.score);
 		SceneLoader.load("leaderboard");
 	}
 	

@@ -47,24 +47,14 @@ public class GooglePlayManager : MonoBehaviour {
 }
 
 public static class GameCenterManager {
-	public static readonly IDispatcher dispatcher = new EventDispatcher();
-	static bool authenticating;
-	static bool authenticated;
-
-	public static void init () {
-		if (authenticating || authenticated) {
-			return;
-		}
-		authenticating = true;
-		Singletone<GameCenterFrames>.instance.StartCoroutine(authenticateNextFrame());
+	// The sign-in of this run: it lives on a kept object, so a new run (the engine reset) starts
+	// signed out with no listeners.
+	public static IDispatcher dispatcher {
+		get { return Singletone<GameCenterSession>.instance.dispatcher; }
 	}
 
-	static IEnumerator authenticateNextFrame () {
-		yield return null;
-		authenticating = false;
-		authenticated = true;
-		Debug.Log("Game Center: player authenticated");
-		dispatcher.dispatch("game_center_player_authenticated");
+	public static void init () {
+		Singletone<GameCenterSession>.instance.authenticate();
 	}
 
 	public static void reportScore (int score, string leaderboardId) {
@@ -72,6 +62,25 @@ public static class GameCenterManager {
 	}
 }
 
-// Gives Game Center, which is not a component, the frames its sign-in waits for.
-class GameCenterFrames : MonoBehaviour {
+// Gives Game Center, which is not a component, its listeners and the frames its sign-in waits for.
+class GameCenterSession : MonoBehaviour {
+	public readonly EventDispatcher dispatcher = new EventDispatcher();
+	bool authenticating;
+	bool authenticated;
+
+	public void authenticate () {
+		if (authenticating || authenticated) {
+			return;
+		}
+		authenticating = true;
+		StartCoroutine(authenticateNextFrame());
+	}
+
+	IEnumerator authenticateNextFrame () {
+		yield return null;
+		authenticating = false;
+		authenticated = true;
+		Debug.Log("Game Center: player authenticated");
+		dispatcher.dispatch("game_center_player_authenticated");
+	}
 }

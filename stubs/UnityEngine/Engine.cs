@@ -62,6 +62,7 @@ namespace UnityEngine {
 					remove(gameObject);
 				}
 			}
+			GUI.beginFrame();
 			building = true;
 			int first = objects.Count;
 			builder();
