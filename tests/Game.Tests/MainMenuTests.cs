@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -6,10 +5,6 @@ namespace Game.Tests {
 	public class MainMenuTests {
 		public MainMenuTests() {
 			HostSession.usePrefsFile();
-		}
-
-		static T find<T>() where T : class {
-			return Engine.objects.Select(gameObject => gameObject.GetComponent<T>()).First(component => component != null);
 		}
 
 		[Fact]
@@ -22,7 +17,7 @@ namespace Game.Tests {
 			Assert.DoesNotContain("best gem", view);
 			Assert.Contains("sound: play music at volume 1", first.everything);
 			Assert.Equal(.8f, Camera.main.aspect, 3);
-			Assert.NotNull(find<ButtonLabel>().GetComponent<GUIResize>());
+			Assert.NotNull(Gems.find<ButtonLabel>().GetComponent<GUIResize>());
 
 			PersistentStorage.saveData("music", .5f);
 			PersistentStorage.saveData("sound_effects", .25f);
@@ -113,7 +108,7 @@ namespace Game.Tests {
 		[Fact]
 		public void aFactoryButtonCarriesItsActions() {
 			HostSession host = new HostSession();
-			GameObject made = ButtonFactory.createButton(find<Menu>().menuItemPrefabs[0], "Scores", "ActionLoadLeaderboard", "ActionShowPressed");
+			GameObject made = ButtonFactory.createButton(Gems.find<Menu>().menuItemPrefabs[0], "Scores", "ActionLoadLeaderboard", "ActionShowPressed");
 			PositionHelper.setYPosition(made, .9f);
 			host.run("click Scores");
 			Assert.Contains("Leaderboard (Beginner)", host.show());
@@ -123,7 +118,7 @@ namespace Game.Tests {
 		public void guiScalesByHeightOnADesktopAndByWidthOnAPhone() {
 			foreach ((string platform, int fontSize) in new[] { ("LinuxPlayer", 32), ("Android", 64) }) {
 				new HostSession("--platform", platform);
-				GUIResize resize = find<ButtonLabel>().GetComponent<GUIResize>();
+				GUIResize resize = Gems.find<ButtonLabel>().GetComponent<GUIResize>();
 				Screen.width = 1536;
 				resize.doResize();
 				Assert.Equal(fontSize, resize.GetComponent<GUIText>().fontSize);
