@@ -205,7 +205,6 @@ namespace UnityEngine {
 		public Quaternion rotation = Quaternion.identity;
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 
 		public Vector3 lossyScale {
 			get {
