@@ -40,7 +40,7 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// Carries out one command; false once the player quits.
+		/// Carries out one command; false once the player quits (Main then saves the preferences).
 		/// </summary>
 		public bool execute(string command) {
 			string[] words = command.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
@@ -53,7 +53,6 @@ namespace Host {
 					output.Write(view.render());
 					return true;
 				case "quit":
-					PlayerPrefs.Save();
 					return false;
 				case "click":
 					click(argument);

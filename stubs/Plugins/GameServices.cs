@@ -10,11 +10,33 @@ public class AndroidNativeSettings {
 	public bool EnableGamesAPI;
 }
 
-public class GooglePlayConnection : MonoBehaviour {
-	readonly EventDispatcher listeners = new EventDispatcher();
-	bool connecting;
-	bool connected;
+/// <summary>
+/// A game service's sign-in: it succeeds once, on the frame after it is asked for, so a listener
+/// added right after the request hears the service's event.
+/// </summary>
+public class GameServiceSignIn : MonoBehaviour {
+	public readonly EventDispatcher listeners = new EventDispatcher();
+	bool signingIn;
+	bool signedIn;
 
+	protected void signIn (string logLine, string eventName) {
+		if (signingIn || signedIn) {
+			return;
+		}
+		signingIn = true;
+		StartCoroutine(signInNextFrame(logLine, eventName));
+	}
+
+	IEnumerator signInNextFrame (string logLine, string eventName) {
+		yield return null;
+		signingIn = false;
+		signedIn = true;
+		Debug.Log(logLine);
+		listeners.dispatch(eventName);
+	}
+}
+
+public class GooglePlayConnection : GameServiceSignIn {
 	public void addEventListener (string eventName, EventHandlerFunction handler) {
 		listeners.addEventListener(eventName, handler);
 	}
@@ -24,19 +46,7 @@ public class GooglePlayConnection : MonoBehaviour {
 			Debug.Log("Google Play: games API is off, not connecting");
 			return;
 		}
-		if (connecting || connected) {
-			return;
-		}
-		connecting = true;
-		StartCoroutine(connectNextFrame());
-	}
-
-	IEnumerator connectNextFrame () {
-		yield return null;
-		connecting = false;
-		connected = true;
-		Debug.Log("Google Play: player connected");
-		listeners.dispatch("player_connected");
+		signIn("Google Play: player connected", "player_connected");
 	}
 }
 
@@ -50,7 +60,7 @@ public static class GameCenterManager {
 	// The sign-in of this run: it lives on a kept object, so a new run (the engine reset) starts
 	// signed out with no listeners.
 	public static IDispatcher dispatcher {
-		get { return Singletone<GameCenterSession>.instance.dispatcher; }
+		get { return Singletone<GameCenterSession>.instance.listeners; }
 	}
 
 	public static void init () {
@@ -63,24 +73,8 @@ public static class GameCenterManager {
 }
 
 // Gives Game Center, which is not a component, its listeners and the frames its sign-in waits for.
-class GameCenterSession : MonoBehaviour {
-	public readonly EventDispatcher dispatcher = new EventDispatcher();
-	bool authenticating;
-	bool authenticated;
-
+class GameCenterSession : GameServiceSignIn {
 	public void authenticate () {
-		if (authenticating || authenticated) {
-			return;
-		}
-		authenticating = true;
-		StartCoroutine(authenticateNextFrame());
-	}
-
-	IEnumerator authenticateNextFrame () {
-		yield return null;
-		authenticating = false;
-		authenticated = true;
-		Debug.Log("Game Center: player authenticated");
-		dispatcher.dispatch("game_center_player_authenticated");
+		signIn("Game Center: player authenticated", "game_center_player_authenticated");
 	}
 }
