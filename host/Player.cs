@@ -58,14 +58,18 @@ namespace Host {
 					click(argument);
 					break;
 				case "press":
-					pointer(argument);
+					if (!pointer(argument)) {
+						goto default;
+					}
 					Input.mouseHeld = true;
 					pressed = view.hit(Input.mousePosition);
 					hovered = pressed;
 					sendMouse(pressed, "OnMouseDown");
 					break;
 				case "move":
-					pointer(argument);
+					if (!pointer(argument)) {
+						goto default;
+					}
 					GameObject under = view.hit(Input.mousePosition);
 					if (under != hovered) {
 						hovered = under;
@@ -82,7 +86,10 @@ namespace Host {
 					GUI.typedText = argument;
 					break;
 				case "wait":
-					int frames = (int) Math.Round(float.Parse(argument, CultureInfo.InvariantCulture) / Engine.frameTime);
+					if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) {
+						goto default;
+					}
+					int frames = (int) Math.Round(seconds / Engine.frameTime);
 					for (int frame = 1; frame < frames; frame++) {
 						Engine.frame();
 					}
@@ -105,9 +112,16 @@ namespace Host {
 			return true;
 		}
 
-		void pointer(string argument) {
+		/// <summary>
+		/// Puts the pointer at the column and line given; false when they are not two whole numbers.
+		/// </summary>
+		bool pointer(string argument) {
 			string[] cell = argument.Split(' ');
-			Input.mousePosition = TextView.cellCentre(int.Parse(cell[0]), int.Parse(cell[1]));
+			if (cell.Length < 2 || !int.TryParse(cell[0], out int column) || !int.TryParse(cell[1], out int line)) {
+				return false;
+			}
+			Input.mousePosition = TextView.cellCentre(column, line);
+			return true;
 		}
 
 		void release() {

@@ -75,7 +75,9 @@ namespace Host {
 						position.y * Screen.height + guiText.pixelOffset.y, guiText.text.Split('\n'))));
 				}
 			}
-			world.Sort((a, b) => b.z.CompareTo(a.z));
+			// Of two gems at one depth, the lower is in front: its number is printed on the line it
+			// shares with the box above, so that line must hit it.
+			world.Sort((a, b) => a.z != b.z ? b.z.CompareTo(a.z) : b.drawable.bottom.CompareTo(a.drawable.bottom));
 			gui.Sort((a, b) => a.z.CompareTo(b.z));
 			List<Drawable> drawn = new List<Drawable>();
 			world.ForEach(entry => drawn.Add(entry.drawable));

@@ -35,8 +35,26 @@ namespace Game.Tests {
 			return ((int) (viewport.x * 48f), (int) ((1f - viewport.y) * 32f));
 		}
 
-		public static string merge(HostSession host, int column, int row, int toColumn, int toRow) {
-			return host.drag(cell(GridPositioner.convertGridToPosition(column, row)), cell(GridPositioner.convertGridToPosition(toColumn, toRow)));
+		/// <summary>
+		/// Where show prints the number of the gem at the grid cell: on the nearest line at or above
+		/// its centre that shows the number within a column of its centre.
+		/// </summary>
+		static (int column, int line) printed(string[] screen, int column, int row) {
+			string number = (1 << id(column, row)).ToString();
+			(int x, int line) = cell(GridPositioner.convertGridToPosition(column, row));
+			int at;
+			while ((at = screen[line].IndexOf(number, x - 1 - number.Length / 2)) < 0 || at > x + 1 - number.Length / 2) {
+				line--;
+			}
+			return (at + number.Length / 2, line);
+		}
+
+		/// <summary>
+		/// Drags between where the two gems are printed on the screen given, else on the screen now.
+		/// </summary>
+		public static string merge(HostSession host, int column, int row, int toColumn, int toRow, string[] screen = null) {
+			screen = screen ?? host.screen();
+			return host.drag(printed(screen, column, row), printed(screen, toColumn, toRow));
 		}
 
 		public static GameObject[] falling() {
@@ -217,10 +235,11 @@ namespace Game.Tests {
 			host.run("click Next", "wait 0.7");
 			float y = Gems.falling()[0].transform.position.y;
 			Gems.set(0, 8, 1);
+			string[] unpaused = host.screen();
 			host.run("click Pause", "wait 2");
 			Assert.Contains("Resume", host.show());
 			Assert.Equal(y, Gems.falling()[0].transform.position.y);
-			Assert.DoesNotContain("sound", Gems.merge(host, 0, 8, 0, 9));
+			Assert.DoesNotContain("sound", Gems.merge(host, 0, 8, 0, 9, unpaused));
 			host.run("click Resume", "wait 1");
 			Assert.DoesNotContain("Resume", host.show());
 			Assert.True(Gems.falling()[0].transform.position.y < y);
