@@ -84,6 +84,9 @@ public class PageControl : MonoBehaviour{
 			mouseOffset = 0f;
 			if(deselectAllPages != null) 
 				deselectAllPages();
+			// Settles on the page nearest the centre; pages sit PAGE_OFFSET apart from this one.
+			if(lockToPage != null)
+				lockToPage(pageIndex + Mathf.RoundToInt((0.5f - transform.position.x) / PageManager.PAGE_OFFSET));
 		}
 		
 		if(isSelected) {

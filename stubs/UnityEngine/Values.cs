@@ -90,6 +90,7 @@ namespace UnityEngine {
 		public static float Sin(float f) { return (float) Math.Sin(f); }
 		public static float Pow(float f, float p) { return (float) Math.Pow(f, p); }
 		public static int CeilToInt(float f) { return (int) Math.Ceiling(f); }
+		public static int RoundToInt(float f) { return (int) Math.Round(f); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 	}
 

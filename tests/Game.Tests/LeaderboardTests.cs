@@ -38,7 +38,7 @@ namespace Game.Tests {
 		}
 
 		[Fact]
-		public void dragsMoveAllPagesSidewaysAndOnePageUpAndDown() {
+		public void dragsMoveOnePageUpAndDownAndAllPagesSidewaysSettlingOnTheNearest() {
 			for (int entry = 1; entry <= 20; entry++) {
 				LocalLeaderboard.save("P" + entry, entry * 10, Difficulty.DIFFICULTY_EASY);
 			}
@@ -52,12 +52,18 @@ namespace Game.Tests {
 			Assert.Contains("P8 ", host.show());
 			Assert.Equal(.5f, page(2).transform.position.y, 3);
 
-			host.drag((24, 10), (5, 10));
-			host.drag((40, 20), (24, 20));
+			host.drag((24, 10), (2, 10));
 			string view = host.show();
 			Assert.Contains("Normal Scores", view);
 			Assert.Contains("Dee", view);
 			Assert.DoesNotContain("P8 ", view);
+			Assert.Equal(.5f, page(2).transform.position.x, 3);
+			host.drag((24, 10), (15, 10));
+			Assert.Equal(.5f, page(2).transform.position.x, 3);
+			for (int drag = 0; drag < 3; drag++) {
+				host.drag((24, 10), (46, 10));
+			}
+			Assert.Equal(.5f, page(0).transform.position.x, 3);
 		}
 
 		[Fact]
