@@ -83,8 +83,9 @@ public class BlockControl : MonoBehaviour {
 	}
 	
 	void OnMouseEnter () {
-		// Skips the block that is itself selected so it never asks to move onto its own cell.
-		if (GameState.isState("play") && blockIsSelected && ! isSelected) {
+		// Skips the block that is itself selected so it never asks to move onto its own cell. A
+		// block selected before lines began to be destroyed does not move until they are gone.
+		if (GameState.isState("play") && blockIsSelected && ! isSelected && ! linesBeingDestroyed) {
 			if (checkForMovement != null) {
 				checkForMovement(row, column);
 			}

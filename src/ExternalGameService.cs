@@ -25,6 +25,9 @@ public class ExternalGameService : MonoBehaviour {
 			// connecting.
 			AndroidNativeSettings.Instance.EnableGamesAPI = true;
             Singletone<GooglePlayConnection>.instance.connect();
+			// Listeners of an earlier load are taken off first, so each event is handled once.
+			Singletone<GooglePlayConnection>.instance.removeEventListener("player_connected", setExternalServiceAuthenticated);
+			Singletone<GooglePlayConnection>.instance.removeEventListener("player_disconnected", setExternalServiceNotAuthenticated);
 			Singletone<GooglePlayConnection>.instance.addEventListener("player_connected", setExternalServiceAuthenticated);
             Singletone<GooglePlayConnection>.instance.addEventListener("player_disconnected", setExternalServiceNotAuthenticated);
 
@@ -34,6 +37,8 @@ public class ExternalGameService : MonoBehaviour {
 
 			GameCenterManager.init();
 			
+			GameCenterManager.dispatcher.removeEventListener("game_center_player_authenticated", setExternalServiceAuthenticated);
+			GameCenterManager.dispatcher.removeEventListener("game_center_player_authentification_failed", setExternalServiceNotAuthenticated);
 			GameCenterManager.dispatcher.addEventListener("game_center_player_authenticated", setExternalServiceAuthenticated);
 			GameCenterManager.dispatcher.addEventListener("game_center_player_authentification_failed", setExternalServiceNotAuthenticated);
 		}

@@ -9,7 +9,7 @@ public class GUIElement : MonoBehaviour {
 		
 		Vector3 currentPos = transform.position;
 		currentPos.z = zPos;
-		transform.localPosition = currentPos;
+		transform.position = currentPos;
 		
 		foreach(Transform child in transform) {
 			GUIElement guiElement = child.GetComponent<GUIElement>();

@@ -10,6 +10,12 @@ public class GUIResize : MonoBehaviour {
 	
 	public bool scaleByWidthAndHeight = false;
 	
+	// The design-size values, kept at the first resize so that each resize scales from them.
+	bool designKept = false;
+	int designFontSize;
+	Vector2 designPixelOffset;
+	Rect designPixelInset;
+	
 	void OnEnable() {
 		CameraCustomisation.resizeGUI += doResize;
 	}
@@ -34,10 +40,12 @@ public class GUIResize : MonoBehaviour {
 		
 		GUIText guiText = GetComponent<GUIText>();
 		if(guiText != null) {
-			// Values are multiplied in place, so each resize compounds the previous one rather
-			// than restarting from the design size.
-			guiText.fontSize = (int) (guiText.fontSize * scaleX);
-			Vector2 offset = guiText.pixelOffset;
+			if(!designKept) {
+				designFontSize = guiText.fontSize;
+				designPixelOffset = guiText.pixelOffset;
+			}
+			guiText.fontSize = (int) (designFontSize * scaleX);
+			Vector2 offset = designPixelOffset;
 			guiText.pixelOffset = offset * scaleX;
 		}
 		
@@ -51,7 +59,10 @@ public class GUIResize : MonoBehaviour {
 				scaleY = getAlternateRatio();
 			}
 			
-			Rect texturePosition = guiTexture.pixelInset;
+			if(!designKept) {
+				designPixelInset = guiTexture.pixelInset;
+			}
+			Rect texturePosition = designPixelInset;
 			texturePosition.x *= scaleX;
 			texturePosition.y *= scaleY;
 			
@@ -61,6 +72,7 @@ public class GUIResize : MonoBehaviour {
 			
 			guiTexture.pixelInset = texturePosition;
 		}
+		designKept = true;
 	}
 	
 	public static int fontSize(int fontSize) {

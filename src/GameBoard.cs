@@ -523,7 +523,7 @@ public class GameBoard : ScoreAdder {
 			// Another pass looks for rows that moving lines down may have completed.
 			if ( atLeastOneLineToDestroy )
 			{
-				checkForLines();
+				yield return StartCoroutine(checkForLines());
 
                 if (gameActionHappened != null)
                 {

@@ -12,6 +12,8 @@ public class InHouseGames : PaginationSetup {
 	public GUIText adTitle;
 	public Button downloadButton;
 
+	private Texture2D downloadedTexture;
+
 	void OnEnable()
 	{
 		Pagination.pageChanged += new Pagination.pageChangeNotificationHandler(handleAdChange);
@@ -116,9 +118,14 @@ public class InHouseGames : PaginationSetup {
 	{
 		yield return request;
 		
+		// The previous page's image is released before the next one takes its place.
+		if ( downloadedTexture != null )
+		{
+			Destroy(downloadedTexture);
+		}
 		// The 512×512 size is only a starting point; LoadImageIntoTexture resizes the texture to
 		// the downloaded image.
-		Texture2D downloadedTexture = new Texture2D(512, 512, TextureFormat.ARGB32, false);
+		downloadedTexture = new Texture2D(512, 512, TextureFormat.ARGB32, false);
 		request.LoadImageIntoTexture(downloadedTexture);
 		
 		adImage.texture = downloadedTexture;

@@ -247,7 +247,7 @@ public class LineSpawner : GameOverTrigger
 			{
 				effectPlayer.PlayOneShot(gameOverSound, SoundEffect.getVolume());
 				
-				notifyGameOver(true);
+				notifyGameOver(false);
 				return;
 			}
 		}
@@ -334,7 +334,8 @@ public class LineSpawner : GameOverTrigger
 	
 	private void dropLine()
 	{
-		if (!GameState.isState("play"))
+		// As in lineController, nothing lands while lines are being destroyed.
+		if (!GameState.isState("play") || linesBeingDestroyed)
 		{
 			return;
 		}

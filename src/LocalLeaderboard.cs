@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public static class LocalLeaderboard
 {
@@ -30,7 +31,9 @@ public static class LocalLeaderboard
 		
 		// Appends "name:score," to the stored string, so no old entries are ever removed or
 		// replaced.
-		storedData += name + ":" + score + ",";
+		// The score is written with a point whatever the locale, as a decimal comma would split the
+		// entry.
+		storedData += name + ":" + score.ToString(CultureInfo.InvariantCulture) + ",";
 		
 		PersistentStorage.saveData(getDifficultyLeaderboard(difficulty), storedData);
 	}
@@ -81,7 +84,7 @@ public static class LocalLeaderboard
 			float score = 0.0f;
 
 			// A score that fails to parse is kept as 0.
-			float.TryParse(component[1], out score );
+			float.TryParse(component[1], NumberStyles.Float, CultureInfo.InvariantCulture, out score );
 
 			LocalLeaderboardEntry entry = new LocalLeaderboardEntry(component[0], (float)score);
 			entries.Add(entry);

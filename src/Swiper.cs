@@ -15,7 +15,7 @@ public class Swiper : MonoBehaviour {
 	public static event verticalSwipeHandler verticalSwipeHappened;
 	
 	//the "comfort zone" within which the user can move their
-	//finger horizontally whilst still having their vertical movement count towards a swipe
+	//finger vertically whilst still having their horizontal movement count towards a swipe
 	float comfortZone = 300f;
 	
 	//the minimum distance the user must travel to trigger a swipe
@@ -50,8 +50,8 @@ public class Swiper : MonoBehaviour {
 		        startTime = Time.time;
 				break;
 			case TouchPhase.Moved:
-				//Check if drag distance is too far in either direction
-		        if(Mathf.Abs(touch.position.x - startPos.x) > comfortZone){
+				//Check if the drag has strayed too far vertically
+		        if(Mathf.Abs(touch.position.y - startPos.y) > comfortZone){
 		            couldBeSwipe = false;
 		        }
 				break;
@@ -61,9 +61,9 @@ public class Swiper : MonoBehaviour {
 				break;
 			case TouchPhase.Ended:
 				float swipeTime = Time.time - startTime;
-		        // The distance counts both axes, but a horizontal drift past the comfort zone
+		        // Only the horizontal distance counts; a vertical drift past the comfort zone
 		        // already cancels the swipe.
-		        float swipeDist = (touch.position - startPos).magnitude;
+		        float swipeDist = Mathf.Abs(touch.position.x - startPos.x);
 				
 				//If swipe movement is possible
 		        if(couldBeSwipe && (swipeTime < maxSwipeTime) && (swipeDist > minSwipeDist)){

@@ -41,6 +41,10 @@ public class GooglePlayConnection : GameServiceSignIn {
 		listeners.addEventListener(eventName, handler);
 	}
 
+	public void removeEventListener (string eventName, EventHandlerFunction handler) {
+		listeners.removeEventListener(eventName, handler);
+	}
+
 	public void connect () {
 		if (!AndroidNativeSettings.Instance.EnableGamesAPI) {
 			Debug.Log("Google Play: games API is off, not connecting");

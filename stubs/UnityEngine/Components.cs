@@ -135,6 +135,13 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>
+	/// A started coroutine: a coroutine that yields it waits until it has ended.
+	/// </summary>
+	public class Coroutine {
+		internal Engine.Routine routine;
+	}
+
 	public class WaitForSeconds {
 		public readonly float seconds;
 

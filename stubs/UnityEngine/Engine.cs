@@ -26,7 +26,7 @@ namespace UnityEngine {
 		public static int frameCount { get; private set; }
 		public static Action<string> log = Console.WriteLine;
 
-		class Routine {
+		internal class Routine {
 			public MonoBehaviour owner;
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public object waitingFor;
@@ -352,12 +352,13 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void startCoroutine(MonoBehaviour owner, IEnumerator routine) {
+		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine) {
 			Routine running = new Routine { owner = owner };
 			running.stack.Push(routine);
 			if (step(running)) {
 				routines.Add(running);
 			}
+			return new Coroutine { routine = running };
 		}
 
 		/// <summary>
@@ -403,7 +404,8 @@ namespace UnityEngine {
 					request.waitForResponse();
 				}
 				bool ready = routine.waitingFor is WaitForSeconds ? time >= routine.resumeAt - 0.0001f
-					: routine.steppedAt < frameCount && (!(routine.waitingFor is WWW) || ((WWW) routine.waitingFor).isDone);
+					: routine.steppedAt < frameCount && (!(routine.waitingFor is WWW) || ((WWW) routine.waitingFor).isDone)
+					&& !(routine.waitingFor is Coroutine started && routines.Contains(started.routine));
 				if (ready && !step(routine)) {
 					routines.Remove(routine);
 				}

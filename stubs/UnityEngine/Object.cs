@@ -82,8 +82,8 @@ namespace UnityEngine {
 		internal bool awoken;
 		internal bool started;
 
-		public void StartCoroutine(IEnumerator routine) {
-			Engine.startCoroutine(this, routine);
+		public Coroutine StartCoroutine(IEnumerator routine) {
+			return Engine.startCoroutine(this, routine);
 		}
 
 		public void StartCoroutine(string methodName) {

@@ -25,7 +25,7 @@ namespace Game.Tests {
 			kind(board[column, row], identifier);
 		}
 
-		static void kind(GameObject gem, int identifier) {
+		public static void kind(GameObject gem, int identifier) {
 			gem.GetComponent<BlockIdentifier>().identifier = identifier;
 			gem.GetComponent<SpriteRenderer>().sprite = find<BlockCreator>().blockImages[identifier];
 		}
@@ -39,7 +39,7 @@ namespace Game.Tests {
 		/// Where show prints the number of the gem at the grid cell: on the nearest line at or above
 		/// its centre that shows the number within a column of its centre.
 		/// </summary>
-		static (int column, int line) printed(string[] screen, int column, int row) {
+		public static (int column, int line) printed(string[] screen, int column, int row) {
 			string number = (1 << id(column, row)).ToString();
 			(int x, int line) = cell(GridPositioner.convertGridToPosition(column, row));
 			int at;
@@ -157,21 +157,37 @@ namespace Game.Tests {
 		}
 
 		[Fact]
-		public void aFullRowOfOneGemClearsGemByGemWhileNoGemCanBePicked() {
+		public void aFullRowOfOneGemClearsGemByGemWhileNoGemCanBePickedMovedOrDropped() {
 			HostSession host = play(4);
 			for (int row = 7; row < 10; row++) {
 				for (int column = 0; column < 6; column++) {
 					Gems.set(column, row, column == 0 ? 0 : 1);
 				}
 			}
+			host.run("click Next", "wait 0.5");
+			GameObject[] line = Gems.alternate();
 			Gems.merge(host, 0, 8, 0, 9);
 			Assert.Equal(4, Score.score);
 			Assert.DoesNotContain("upgrade", Gems.merge(host, 1, 8, 2, 8));
+			Assert.DoesNotContain("drop", Gems.tapFalling(host));
 			host.run("wait 1");
 			Assert.Equal(14, Score.score);
 			Assert.Equal(new[] { 0, 1, 1, 1, 1, 1 }, Enumerable.Range(0, 6).Select(column => Gems.id(column, 9)));
 			Assert.Null(Gems.board[0, 8]);
 			Assert.All(Enumerable.Range(0, 6), column => Assert.Null(Gems.board[column, 7]));
+
+			// The line's gem in column 0 lands last and fills row 8 with 2s, while a gem is held.
+			Gems.kind(line.OrderBy(gem => gem.transform.position.x).First(), 1);
+			(int column, int line) held = Gems.printed(host.screen(), 2, 9), onto = Gems.printed(host.screen(), 1, 9);
+			host.run("press " + held.column + " " + held.line);
+			for (int wait = 0; wait < 100 && Score.score == 14; wait++) {
+				host.run("wait 0.1");
+			}
+			Assert.DoesNotContain("upgrade", host.run("move " + onto.column + " " + onto.line, "release", "wait 1"));
+			Assert.Equal(26, Score.score);
+			Assert.Equal(new[] { 0, 1, 1, 1, 1, 1 }, Enumerable.Range(0, 6).Select(column => Gems.id(column, 9)));
+			Assert.Null(Gems.board[0, 8]);
+			Assert.Contains("upgrade", Gems.merge(host, 2, 9, 1, 9));
 		}
 
 		[Fact]
@@ -222,7 +238,15 @@ namespace Game.Tests {
 		public void aColumnReachingTheTopEndsTheGameAndShowsTheScore() {
 			HostSession host = play(4);
 			mergeInColumnZero(host);
-			Assert.Contains("sound: game over", endGame(host));
+			bool? won = null;
+			GameOverTrigger.gameOverHandler record = win => won = win;
+			GameOverTrigger.gameOver += record;
+			try {
+				Assert.Contains("sound: game over", endGame(host));
+			} finally {
+				GameOverTrigger.gameOver -= record;
+			}
+			Assert.False(won);
 			Assert.Equal(Score.score.ToString(), host.screen()[host.locate("Your Score").line + 1].Trim());
 			int gems = Engine.objects.Count(gameObject => gameObject.GetComponent<BlockIdentifier>() != null);
 			Assert.DoesNotContain("sound", host.run("wait 5"));

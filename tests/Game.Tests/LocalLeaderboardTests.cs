@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -19,6 +20,19 @@ namespace Game.Tests {
 			Assert.Equal(new[] { 90f, 40f }, System.Array.ConvertAll(easy, entry => entry.getScore()));
 			Assert.Single(LocalLeaderboard.getEntries(Difficulty.DIFFICULTY_HARD));
 			Assert.Null(LocalLeaderboard.getEntries(Difficulty.DIFFICULTY_EXPERT));
+
+			// Where the decimal separator is a comma, a fractional score keeps its entry whole.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = (CultureInfo) CultureInfo.InvariantCulture.Clone();
+			CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator = ",";
+			try {
+				LocalLeaderboard.save("Dee", 12.5f, Difficulty.DIFFICULTY_NORMAL);
+				LocalLeaderboard.save("Eve", 3, Difficulty.DIFFICULTY_NORMAL);
+				LocalLeaderboardEntry[] normal = LocalLeaderboard.getEntries(Difficulty.DIFFICULTY_NORMAL);
+				Assert.Equal(new[] { 12.5f, 3f }, System.Array.ConvertAll(normal, entry => entry.getScore()));
+			} finally {
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 	}
 

@@ -121,6 +121,7 @@ namespace Game.Tests {
 				GUIResize resize = Gems.find<ButtonLabel>().GetComponent<GUIResize>();
 				Screen.width = 1536;
 				resize.doResize();
+				resize.doResize();
 				Assert.Equal(fontSize, resize.GetComponent<GUIText>().fontSize);
 			}
 		}

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests {
@@ -83,6 +84,24 @@ namespace Game.Tests {
 				string view = host.show();
 				Assert.Contains(title, view);
 				Assert.Contains(image, view);
+			}
+			// A long swipe left goes on; a flick up, drifting a little right, goes nowhere.
+			foreach (((float x, float y)[] path, string title) in new[] { (new[] { (600f, 500f), (150f, 500f), (100f, 500f) }, "Word Drop"),
+					(new[] { (384f, 300f), (384f, 450f), (386f, 600f) }, "Word Drop") }) {
+				touch(path);
+				host.run("wait 0.1");
+				Assert.Contains(title, host.show());
+			}
+		}
+
+		/// <summary>
+		/// A one-finger touch along the points, one frame each, as the host's swipe makes it.
+		/// </summary>
+		static void touch((float x, float y)[] path) {
+			for (int index = 0; index < path.Length; index++) {
+				TouchPhase phase = index == 0 ? TouchPhase.Began : index == path.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved;
+				Input.touches = new Touch[] { new Touch { phase = phase, position = new Vector2(path[index].x, path[index].y) } };
+				Engine.frame();
 			}
 		}
 
