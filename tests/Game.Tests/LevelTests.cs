@@ -178,7 +178,8 @@ namespace Game.Tests {
 
 			// The line's gem in column 0 lands last and fills row 8 with 2s, while a gem is held.
 			Gems.kind(line.OrderBy(gem => gem.transform.position.x).First(), 1);
-			(int column, int line) held = Gems.printed(host.screen(), 2, 9), onto = Gems.printed(host.screen(), 1, 9);
+			string[] screen = host.screen();
+			(int column, int line) held = Gems.printed(screen, 2, 9), onto = Gems.printed(screen, 1, 9);
 			host.run("press " + held.column + " " + held.line);
 			for (int wait = 0; wait < 100 && Score.score == 14; wait++) {
 				host.run("wait 0.1");
