@@ -54,7 +54,7 @@ public class BlockControl : MonoBehaviour {
 	void OnMouseDown () {
 		// Identifiers of 12 or more cannot be picked up, and nothing can be selected while lines
 		// are being destroyed.
-		if (blockIdentifier != null && GameState.isState("play") && blockIdentifier.identifier < 12 && ! linesBeingDestroyed) {
+		if (blockIdentifier != null && GameState.isState("play") && blockIdentifier.identifier < GameBoard.maxCombinableIndex && ! linesBeingDestroyed) {
 			isSelected = true;
 			blockIsSelected = true;
 			

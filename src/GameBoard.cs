@@ -107,7 +107,7 @@ public class GameBoard : ScoreAdder {
 					{
 						board[column, row] = null;
 					}
-					else if ( difficulty != 4 ) 
+					else if ( difficulty != Difficulty.DIFFICULTY_EXPERT ) 
 					{
 
 						GameObject spawned = null;

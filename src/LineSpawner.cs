@@ -113,7 +113,7 @@ public class LineSpawner : GameOverTrigger
 		spawnLinesAutomatically = true;
 		// Difficulty 0, which the tutorial sets, turns off timed spawns; lines then come only on
 		// request.
-		if (Difficulty.getCurrentDifficulty() == 0)
+		if (Difficulty.getCurrentDifficulty() == Difficulty.DIFFICULTY_BEGINNER)
 		{
 			spawnLinesAutomatically = false;
 		}
@@ -199,9 +199,9 @@ public class LineSpawner : GameOverTrigger
 	
 	private void spawnLine()
 	{
-		GameObject[] line = new GameObject[6];
+		GameObject[] line = new GameObject[GameBoard.columns];
 		
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < GameBoard.columns; i++)
 		{
 			if (createRandomBlock != null)
 			{
@@ -216,7 +216,7 @@ public class LineSpawner : GameOverTrigger
 	
 	private void spawnSpecificLine(int[] blockIdentifiers)
 	{
-		GameObject[] line = new GameObject[6];
+		GameObject[] line = new GameObject[GameBoard.columns];
 		
 		// Fewer than six identifiers leave the right-hand columns empty; more than six throw.
 		for (int i = 0; i < blockIdentifiers.Length; i ++)
@@ -240,7 +240,7 @@ public class LineSpawner : GameOverTrigger
 		}
 
 		// End the game when any column has reached the top
-		for (int column = 0; column < 6; column++)
+		for (int column = 0; column < GameBoard.columns; column++)
 		{
 			// Checked before moving, so a block already in row 0 ends the game first.
 			if (isPositionFilled(column, 0))
@@ -347,7 +347,7 @@ public class LineSpawner : GameOverTrigger
 			// Lines are appended, so index 0 is the oldest.
 			GameObject[] line = (GameObject[]) currentLines[0];
 
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < GameBoard.columns; i++)
 			{				
 				if (line[i] != null)
 				{
