@@ -20,7 +20,6 @@ public class BlockDestroy : MonoBehaviour {
 		} else {
 			// Scale runs 15/15, 14/15 and on down to 1/15 before the final destroy step.
 			float scale = currentStep / numberOfSteps;
-			Vector3 currentScale = this.gameObject.transform.localScale;
 			this.gameObject.transform.localScale = new Vector3(scale, scale, 1f);
 			
 			currentStep = currentStep - 1f;

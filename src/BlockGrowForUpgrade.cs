@@ -16,7 +16,6 @@ public class BlockGrowForUpgrade : MonoBehaviour {
 	
 	void Update () {
 		if (isOscillating) {
-			Vector3 currentScale = this.gameObject.transform.localScale;
 			// Sine of counter/4 first turns negative at counter 13 (13/4 is past pi), which ends
 			// the pulse.
 			float sine = Mathf.Sin(counter/4f);

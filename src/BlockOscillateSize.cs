@@ -18,7 +18,6 @@ public class BlockOscillateSize : MonoBehaviour {
 		if (isOscillating) {
 			// Advances once per frame, so the pulse speed depends on the frame rate.
 			counter = counter + 1f;
-			Vector3 currentScale = this.gameObject.transform.localScale;
 			float x = 0.8f+Mathf.Abs(Mathf.Sin(counter/10f))/5f;
 			float y = 0.8f+Mathf.Abs(Mathf.Sin(counter/10f))/5f;
 			this.gameObject.transform.localScale = new Vector3(x, y, 1f);

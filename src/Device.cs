@@ -12,6 +12,6 @@ public static class Device {
 	
 	public static float getCurrentAspectRatio() {
 		// The ratio is width over height: 768x1024 gives 0.75.
-		return (float) getResolutionWidth()/(float) getResolutionHeight();
+		return (float) getResolutionWidth()/getResolutionHeight();
 	}
 }

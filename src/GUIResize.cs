@@ -45,8 +45,7 @@ public class GUIResize : MonoBehaviour {
 				designPixelOffset = guiText.pixelOffset;
 			}
 			guiText.fontSize = (int) (designFontSize * scaleX);
-			Vector2 offset = designPixelOffset;
-			guiText.pixelOffset = offset * scaleX;
+			guiText.pixelOffset = designPixelOffset * scaleX;
 		}
 		
 		GUITexture guiTexture = GetComponent<GUITexture>();

@@ -356,7 +356,6 @@ public class GameBoard : ScoreAdder {
 				
 				this.shuffleColumnDown(fromColumn);
 				
-				Vector3 effectPos = toBlock.transform.position;
 				// Pitch rises 0.1 for each level, so merging level 5 plays at 1.5.
 				effectPlayer.pitch = 1.0f + 0.1f * fromIdentifier.identifier;
 				effectPlayer.PlayOneShot(upgradeSound, SoundEffect.getVolume());
@@ -404,13 +403,10 @@ public class GameBoard : ScoreAdder {
 			
 			bool lineShouldBeDestroyed = true;
 			
-			string lineChars = string.Empty;
-			
 			for ( int row = 0; row < rows; row++ )
 			{
 				lineShouldBeDestroyed = true;
 				previousIdentifier = -1;
-				lineChars = string.Empty;
 				for ( int column = 0; column < columns; column++ )
 				{
 					// if the grid is empty, this line doesn't clear
@@ -424,7 +420,6 @@ public class GameBoard : ScoreAdder {
 					} 
 					
 					BlockIdentifier identifier = block.GetComponent<BlockIdentifier>();
-					lineChars += " " + identifier.identifier;
 					
 					// if the blocks don't match, line doesn't clear
 					if ( previousIdentifier == -1 ) 

@@ -60,7 +60,7 @@ public static class GridPositioner {
 
 	public static float getCurrentAspectRatio()
 	{
-		return (float)Screen.width / (float)Screen.height;
+		return (float)Screen.width / Screen.height;
 	}
 
 }

@@ -7,7 +7,7 @@ public class HorizontalOffset : MonoBehaviour {
 	{
 
 		// Scales x by the screen width over 768, so on a 1536-pixel screen x doubles.
-		float currentRatio = (float)Screen.width / targetWidth;
+		float currentRatio = Screen.width / targetWidth;
 		Vector3 currentPosition = gameObject.transform.position;
 		currentPosition.x = currentPosition.x * currentRatio;
 		gameObject.transform.position = currentPosition;

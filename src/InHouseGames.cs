@@ -74,7 +74,7 @@ public class InHouseGames : PaginationSetup {
 				
 				WSGameAdData gameAdData = adObject.AddComponent<WSGameAdData>();
 
-				gameAdData.setup((string)json[i]["name"], (string)json[i]["game_url"], (string)json[i]["image_url"], (string)json[i]["callback_url"]);
+				gameAdData.setup(json[i]["name"], json[i]["game_url"], json[i]["image_url"], json[i]["callback_url"]);
 				
 				adObjects[i] = adObject;
 			}

@@ -135,7 +135,7 @@ public class LineSpawner : GameOverTrigger
 			
 			if (nextSpawnCountdown != null)
 			{
-				nextSpawnCountdown((float) spawnLinesCounter / (float) maxSpawnLinesCounter);
+				nextSpawnCountdown((float) spawnLinesCounter / maxSpawnLinesCounter);
 			}
 		}
 	}

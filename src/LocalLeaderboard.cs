@@ -86,7 +86,7 @@ public static class LocalLeaderboard
 			// A score that fails to parse is kept as 0.
 			float.TryParse(component[1], NumberStyles.Float, CultureInfo.InvariantCulture, out score );
 
-			LocalLeaderboardEntry entry = new LocalLeaderboardEntry(component[0], (float)score);
+			LocalLeaderboardEntry entry = new LocalLeaderboardEntry(component[0], score);
 			entries.Add(entry);
 		}
 
