@@ -21,7 +21,7 @@ public class ActionChangeDifficulty : ButtonAction {
 	}
 	
 	private void setLabel () {
-		ButtonLabel textMesh = button.getLabel();
-		textMesh.guiText.text = "Difficulty: "+Difficulty.getDifficultyName(Difficulty.currentDifficultyLevel);
+		ButtonLabel label = button.getLabel();
+		label.guiText.text = "Difficulty: "+Difficulty.getDifficultyName(Difficulty.currentDifficultyLevel);
 	}
 }

@@ -29,14 +29,14 @@ public class ActionSaveToLeaderboard : ButtonActionGetTextInput {
 		base.performAction();
 		
 		LocalLeaderboard.save(inputValue, Score.score, currentDifficulty);
-		saveToExternalLeaderbaord(Score.score);
+		saveToExternalLeaderboard(Score.score);
 		SceneLoader.load("leaderboard");
 	}
 	
 	/// <summary>
 	/// Picks the platform-specific board id; other platforms leave it empty and nothing is sent.
 	/// </summary>
-	private void saveToExternalLeaderbaord (int score) {
+	private void saveToExternalLeaderboard (int score) {
 		string leaderboardId = string.Empty;
 		
 		if (Application.platform == RuntimePlatform.Android) {

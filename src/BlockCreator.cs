@@ -54,16 +54,16 @@ public class BlockCreator : MonoBehaviour {
 	/// The argument must be a valid index into blockImages; the sprite and identifier always match
 	/// it.
 	/// </summary>
-	GameObject generateBlock (int block) {
-		GameObject block1 = (GameObject) Instantiate(blockPrefab, defaultPosition, blockPrefab.transform.rotation);
+	GameObject generateBlock (int identifier) {
+		GameObject block = (GameObject) Instantiate(blockPrefab, defaultPosition, blockPrefab.transform.rotation);
 		
-		SpriteRenderer blockSpriteRenderer = block1.GetComponent<SpriteRenderer>();
-		blockSpriteRenderer.sprite = blockImages[block];
+		SpriteRenderer blockSpriteRenderer = block.GetComponent<SpriteRenderer>();
+		blockSpriteRenderer.sprite = blockImages[identifier];
 		
-		BlockIdentifier blockIdentifier = block1.GetComponent<BlockIdentifier>();
-		blockIdentifier.identifier = block;
+		BlockIdentifier blockIdentifier = block.GetComponent<BlockIdentifier>();
+		blockIdentifier.identifier = identifier;
 		
-		return block1;
+		return block;
 	}
 	
 	/// <summary>

@@ -92,7 +92,7 @@ public class GameBoard : ScoreAdder {
 		alreadyChecking = false;
 		// Rows from this index to the bottom start filled; for example, 3 starting lines on 10
 		// rows fills rows 7 to 9.
-		int startingColumn = rows - DifficultySettings.getNumberOfStartingLines();
+		int firstFilledRow = rows - DifficultySettings.getNumberOfStartingLines();
 		int difficulty = Difficulty.getCurrentDifficulty();
 		board = new GameObject[columns, rows];
 
@@ -103,7 +103,7 @@ public class GameBoard : ScoreAdder {
 			{
 				for ( int row = 0; row < rows; row++ )
 				{
-					if ( row < startingColumn )
+					if ( row < firstFilledRow )
 					{
 						board[column, row] = null;
 					}
@@ -315,7 +315,7 @@ public class GameBoard : ScoreAdder {
 		BlockIdentifier fromIdentifier = fromBlock.GetComponent<BlockIdentifier>();
 		BlockIdentifier toIdentifier = toBlock.GetComponent<BlockIdentifier>();
 		
-		bool sameIdentifier = false;
+		bool canMerge = false;
 		
 		// Merging needs equal identifiers below the cap and cells that touch along a row or a
 		// column; diagonals never merge.
@@ -326,11 +326,11 @@ public class GameBoard : ScoreAdder {
 			    (fromColumn == toColumn && Mathf.Abs(fromRow - toRow) == 1)
 			    )
 			{
-				sameIdentifier = true;
+				canMerge = true;
 			}
 		}
 
-		if ( sameIdentifier )
+		if ( canMerge )
 		{
 
 			if ( upgradeBlock != null )
@@ -534,14 +534,13 @@ public class GameBoard : ScoreAdder {
 	void debugPrintBoard()
 	{
 		string output = string.Empty;
-		// The names are swapped here: the outer loop runs over rows and the inner loop over
-		// columns, printing one row per line, with n for empty and o for filled.
-		for ( int column = 0; column < rows; column++ )
+		// One row per line, with n for empty and o for filled.
+		for ( int row = 0; row < rows; row++ )
 		{
 			string outputLine = string.Empty;
-			for ( int row = 0; row < columns; row++ )
+			for ( int column = 0; column < columns; column++ )
 			{
-				if ( board[row, column] == null )
+				if ( board[column, row] == null )
 				{
 					outputLine += "n";
 				}

@@ -275,7 +275,7 @@ public class LineSpawner : GameOverTrigger
 					{
 						if (addBlockToBoard != null) 
 						{
-							addBlockToBoard(line[j], j, lineYPos, true); // object, column, row, animate on drop
+							addBlockToBoard(line[j], j, lineYPos, true); // object, column, row, check for lines
 							line[j] = null;
 						}
 					}
